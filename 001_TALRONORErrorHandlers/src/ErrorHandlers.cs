@@ -42,6 +42,10 @@ namespace TALRONOR.ErrorHandlers
 			}
 		}
 		public abstract void WriteError(string text, ErrorType errorType);
+		public void WriteError(string text)
+		{
+			WriteError(text, ErrorType.Debug);
+		}
 	}
 	public enum ErrorType
 	{

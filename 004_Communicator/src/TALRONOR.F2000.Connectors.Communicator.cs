@@ -124,7 +124,7 @@ namespace Communicator
 			command.Append(UF2000DefsParameters.PREFIX_TOWKOD + articleID);
 			command.Append(UF2000DefsOther.Separator);
 			command.Append(UF2000DefsOther.PREFIX_END);
-			command.Append(Environment.NewLine);
+			command.Append("\r\n");
 			return command.ToString();
 		}
 
@@ -154,7 +154,7 @@ namespace Communicator
 			command.Append(UF2000DefsParameters.PREFIX_VER + UF2000DefsParameters.PREFIX_VER_VALUE);
 			command.Append(UF2000DefsOther.Separator);
 			command.Append(UF2000DefsOther.PREFIX_END);
-			command.Append(Environment.NewLine);
+			command.Append("\r\n");
 			return command.ToString();
 		}
 
@@ -183,11 +183,11 @@ namespace Communicator
 			}
 
 			answer = answer.Substring(UF2000DefsParameters.PREFIX_SEPARATOR.Length + UF2000DefsOther.Wall.Length);
-			if (!answer.EndsWith(UF2000DefsOther.Separator + UF2000DefsOther.PREFIX_END + Environment.NewLine))
+			if (!answer.EndsWith(UF2000DefsOther.Separator + UF2000DefsOther.PREFIX_END + "\r\n"))
 			{
 				return ExecptionMessage(answer);
 			}
-			answer = answer.Substring(0, answer.IndexOf(UF2000DefsOther.Separator + UF2000DefsOther.PREFIX_END + Environment.NewLine));
+			answer = answer.Substring(0, answer.IndexOf(UF2000DefsOther.Separator + UF2000DefsOther.PREFIX_END + "\r\n"));
 			
 			string[] articles = answer.Split(new string[] { UF2000DefsOther.Separator + UF2000DefsOther.Wall + UF2000DefsOther.Separator }, StringSplitOptions.RemoveEmptyEntries);
 			List<ArticleInfo> listArticles = new List<ArticleInfo>();
@@ -351,15 +351,15 @@ namespace Communicator
 				command.Append(UF2000DefsParameters.PREFIX_DOK);
 				switch (items[i].DocumentType)
 				{
-					case DocumentTypeEnum.DT_FV: command.Append("F"); break;
-					case DocumentTypeEnum.DT_NONE: command.Append( String.Empty ); break;
-					case DocumentTypeEnum.DT_OF: command.Append("P"); break;
-					case DocumentTypeEnum.DT_OW: command.Append("M"); break;
-					case DocumentTypeEnum.DT_W: command.Append("W"); break;
+					case DocumentTypeEnum.Invoice: command.Append("F"); break;
+					case DocumentTypeEnum.Empty: command.Append( String.Empty ); break;
+					case DocumentTypeEnum.Receipt: command.Append("P"); break;
+					case DocumentTypeEnum.InventoryIssue: command.Append("M"); break;
+					case DocumentTypeEnum.WarehouseTransfer: command.Append("W"); break;
 				}
 				command.Append(UF2000DefsOther.Separator);
 				command.Append(UF2000DefsParameters.PREFIX_ZAMTYP);
-				if (items[i].OrderType == OrderTypeEnum.OT_TAKE)
+				if (items[i].OrderType == OrderTypeEnum.Reservation)
 				{
 					command.Append("R");
 				}
@@ -369,7 +369,7 @@ namespace Communicator
 				}
 				command.Append(UF2000DefsOther.Separator);
 				command.Append(UF2000DefsOther.PREFIX_END);
-				command.Append(Environment.NewLine);
+				command.Append("\r\n");
 				
 				string answer = ExecuteCommand(command);
 				if (!answer.StartsWith(UF2000DefsCommands.PREFIX_ZAM + UF2000DefsOther.Separator))
@@ -389,11 +389,11 @@ namespace Communicator
 				}
 			
 				answer = answer.Substring(UF2000DefsParameters.PREFIX_ODB.Length + UserLogin.Length + UF2000DefsOther.Separator.Length);
-				if (!answer.EndsWith(UF2000DefsOther.Separator + UF2000DefsOther.PREFIX_END + Environment.NewLine))
+				if (!answer.EndsWith(UF2000DefsOther.Separator + UF2000DefsOther.PREFIX_END + "\r\n"))
 				{
 					return ExecptionMessage(answer);
 				}
-				answer = answer.Substring(0, answer.IndexOf(UF2000DefsOther.Separator + UF2000DefsOther.PREFIX_END + Environment.NewLine));
+				answer = answer.Substring(0, answer.IndexOf(UF2000DefsOther.Separator + UF2000DefsOther.PREFIX_END + "\r\n"));
 				string article = answer;
 				ArticleInfo info = ParseArticle(article);
 				if (info.SumReserved > 0)
@@ -421,8 +421,8 @@ namespace Communicator
 				for(int i=0;i<items.Length;i++)
 				{
 					OrderItem o = new OrderItem(items[i], quantity[i]);
-					o.OrderType = OrderTypeEnum.OT_TAKE;
-					o.DocumentType = DocumentTypeEnum.DT_NONE;
+					o.OrderType = OrderTypeEnum.Reservation;
+					o.DocumentType = DocumentTypeEnum.Empty;
 					listItems.Add(o);
 				}
 			}

@@ -26,9 +26,9 @@ namespace TALRONOR.F2000.Konektor
 
         public ConnectorHandler()
         {
-            _loger.WriteError("ConnectorHandler - start", ErrorType.Message);
+            _loger.WriteError("ConnectorHandler - start", ErrorType.Debug);
             _asmPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-            _loger.WriteError(_asmPath, ErrorType.Message);
+            _loger.WriteError(_asmPath, ErrorType.Debug);
             this.CreateAppDomain(null);
         }
 
@@ -58,15 +58,15 @@ namespace TALRONOR.F2000.Konektor
         private WebServiceBase LoadAssmebly(string driverName, List<string> adresses)
         {
             WebServiceBase result = null;
-            _loger.WriteError(driverName, ErrorType.Message);
+            _loger.WriteError(driverName, ErrorType.Debug);
             string asmPath = this.MakeFullPathForConnector(driverName);
-            _loger.WriteError(asmPath, ErrorType.Message);
+            _loger.WriteError(asmPath, ErrorType.Debug);
 
             if (IsInConnectorFolder(asmPath) && File.Exists(asmPath))
             {
-                _loger.WriteError("ASM EXISTS", ErrorType.Message);
+                _loger.WriteError("ASM EXISTS", ErrorType.Debug);
                 AssemblyName assmName = AssemblyName.GetAssemblyName(asmPath);
-                _loger.WriteError(assmName.ToString(), ErrorType.Message);
+                _loger.WriteError(assmName.ToString(), ErrorType.Debug);
                 Assembly currentAssembly = this.LocalAppDomain.Load(assmName);
 
                 if (currentAssembly != null)
@@ -108,7 +108,7 @@ namespace TALRONOR.F2000.Konektor
             }
             else
             {
-                _loger.WriteError("BRAK ASM", ErrorType.Message);
+                _loger.WriteError("BRAK ASM", ErrorType.Debug);
             }
             return result;
         }
@@ -160,26 +160,22 @@ namespace TALRONOR.F2000.Konektor
 
         public ArticleInfo[] ReadArticleInfo(ArticlesInformationInput input)
         {
-            _loger.WriteError("ReadArticleInfo - start", ErrorType.Message);
+            _loger.WriteError("ReadArticleInfo - start", ErrorType.Debug);
             // Any missing part or an empty article list gives null, which serialises as an output
             // with no articles rather than an error.
             if (input != null && input.Supplier != null && input.Customer != null && input.ArticleList != null && input.ArticleList.Count > 0)
             {
-                _loger.WriteError("ReadArticleInfo - findConnector", ErrorType.Message);
+                _loger.WriteError("ReadArticleInfo - findConnector", ErrorType.Debug);
                 TALRONOR.F2000.Connectors.WebServiceBase connector = this.FindConnector(input.Supplier);
                 if (connector != null)
                 {
-                    _loger.WriteError("ReadArticleInfo - wbReadarticlesInformation", ErrorType.Message);
+                    _loger.WriteError("ReadArticleInfo - wbReadarticlesInformation", ErrorType.Debug);
                     connector.UserLogin = input.Customer.Login;
                     connector.UserPassword = input.Customer.Password;
                     connector.UserBranchCode = input.Customer.BranchCode;
                     ArticleInfo[] result = connector.ReadArticlesInformation(input.ArticleList.ToArray(), 
-                        Connectors.ReadArticleInfo.Ordered 
-                        | Connectors.ReadArticleInfo.OrderedAndReserver
-                        | Connectors.ReadArticleInfo.PriceGross
-                        | Connectors.ReadArticleInfo.PriceNet
-                        | Connectors.ReadArticleInfo.Reserver);
-                    _loger.WriteError("ReadArticleInfo - result", ErrorType.Message);
+                        Connectors.ReadArticleInfo.Price | Connectors.ReadArticleInfo.Orders);
+                    _loger.WriteError("ReadArticleInfo - result", ErrorType.Debug);
                     return result;
                 }
             }
@@ -275,16 +271,16 @@ namespace TALRONOR.F2000.Konektor
 
         public string ReadArticlesInfoXML(string xmlArticleInfoInput)
         {
-            _loger.WriteError("ReadArticlesInfoXML - start", ErrorType.Message);
+            _loger.WriteError("ReadArticlesInfoXML - start", ErrorType.Debug);
             string result = string.Empty;
             ArticlesInformationInput input = XmlSerialization.DeserializeFromXml<ArticlesInformationInput>(xmlArticleInfoInput);
-            _loger.WriteError("ReadArticlesInfoXML - deserializacja", ErrorType.Message);
+            _loger.WriteError("ReadArticlesInfoXML - deserializacja", ErrorType.Debug);
             if (input != null)
             {
                 ArticleInfo[] artArray = this.ReadArticleInfo(input);
-                _loger.WriteError("ReadArticlesInfoXML - readArticleInfo", ErrorType.Message);
+                _loger.WriteError("ReadArticlesInfoXML - readArticleInfo", ErrorType.Debug);
                 result = this.SerializeResult(input.Supplier, input.Customer, artArray);
-                _loger.WriteError("ReadArticlesInfoXML - serializacja wyniku", ErrorType.Message);
+                _loger.WriteError("ReadArticlesInfoXML - serializacja wyniku", ErrorType.Debug);
             }
             return result;
         }
@@ -303,15 +299,15 @@ namespace TALRONOR.F2000.Konektor
                     List<OrderItem> orderItem = new List<OrderItem>();
                     foreach (var order in input.ArticleOrders)
                     {
-                        OrderTypeEnum orderType = OrderTypeEnum.Reserved;
+                        OrderTypeEnum orderType = OrderTypeEnum.Reservation;
                         // Only "Z" gives an ordered line; anything else, including empty,
                         // reserves.
                         if(!string.IsNullOrEmpty(order.OrderType)&&order.OrderType.ToUpper()=="Z")
                         {
-                            orderType=OrderTypeEnum.Ordered;
+                            orderType=OrderTypeEnum.Order;
                         }
-                        DocumentTypeEnum documentType = DocumentTypeEnum.Nothing;
-                        // Unknown codes and empty values leave Nothing, not the "F" declared as
+                        DocumentTypeEnum documentType = DocumentTypeEnum.Empty;
+                        // Unknown codes and empty values leave Empty, not the "F" declared as
                         // the XML default.
                         if (!string.IsNullOrEmpty(order.DocumentType))
                         {
@@ -321,24 +317,20 @@ namespace TALRONOR.F2000.Konektor
                                     documentType=DocumentTypeEnum.Invoice;
                                     break;
                                 case"P":
-                                    documentType=DocumentTypeEnum.Order;
+                                    documentType=DocumentTypeEnum.Receipt;
                                     break;
                                 case"M":
-                                    documentType=DocumentTypeEnum.Offer;
+                                    documentType=DocumentTypeEnum.InventoryIssue;
                                     break;
                                 case"W":
-                                    documentType=DocumentTypeEnum.Dispositiuon;
+                                    documentType=DocumentTypeEnum.WarehouseTransfer;
                                     break;
                             }
                         }
                         orderItem.Add(new OrderItem(order.ArticleID, order.Quantity,orderType,documentType));
                     }
 
-                    result = connector.OrderArticles(orderItem, Connectors.ReadArticleInfo.PriceNet
-                        | Connectors.ReadArticleInfo.PriceGross
-                        | Connectors.ReadArticleInfo.Ordered
-                        | Connectors.ReadArticleInfo.Reserver
-                        | Connectors.ReadArticleInfo.OrderedAndReserver);
+                    result = connector.OrderArticles(orderItem, Connectors.ReadArticleInfo.Price | Connectors.ReadArticleInfo.Orders);
                 }
             }
 
@@ -348,7 +340,7 @@ namespace TALRONOR.F2000.Konektor
 
         public string OrderArticlesXML(string xmlOrderArticlesInput)
         {
-            _loger.WriteError("OrderArticlesXML - start", ErrorType.Message);
+            _loger.WriteError("OrderArticlesXML - start", ErrorType.Debug);
             string result = string.Empty;
             OrderArticlesInput input = XmlSerialization.DeserializeFromXml<OrderArticlesInput>(xmlOrderArticlesInput);
             if (input != null)
@@ -356,7 +348,7 @@ namespace TALRONOR.F2000.Konektor
                 ArticleInfo[] artArray = this.OrderArticles(input);
                 result = this.SerializeResult(input.Supplier, input.Customer, artArray);
             }
-            _loger.WriteError("OrderArticlesXML - end", ErrorType.Message);
+            _loger.WriteError("OrderArticlesXML - end", ErrorType.Debug);
             return result;
         }
 
@@ -421,22 +413,22 @@ namespace TALRONOR.F2000.Konektor
                 ns = "TALRONOR.F2000.Konektor.Exports";
             }
             string p = appPath + "\\" + ns+".dll";
-            _loger.WriteError("szukam assembly: " + args.Name, ErrorType.Message);
-            _loger.WriteError(p, ErrorType.Message);
+            _loger.WriteError("szukam assembly: " + args.Name, ErrorType.Debug);
+            _loger.WriteError(p, ErrorType.Debug);
 
             if (File.Exists(p) == false)
             {
                 p = appPath + "\\CONFIG\\" + ss[0].Trim() + ".dll";
-                _loger.WriteError(p, ErrorType.Message);
+                _loger.WriteError(p, ErrorType.Debug);
             }
-            _loger.WriteError("ładuje", ErrorType.Message);
+            _loger.WriteError("ładuje", ErrorType.Debug);
             // Throws if neither candidate file exists, which fails the resolve.
             return Assembly.LoadFrom(p);
         }
 
         public bool CreateAppDomain(string appDomain)
         {
-            _loger.WriteError(_asmPath, ErrorType.Message);
+            _loger.WriteError(_asmPath, ErrorType.Debug);
             if ((string.IsNullOrEmpty(appDomain)))
             {
                 // A random suffix keeps domains from repeated calls distinct, e.g.
