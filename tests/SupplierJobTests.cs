@@ -10,17 +10,20 @@ public class SupplierJobTests : IDisposable
 {
     readonly SupplierStub communicator = new SupplierStub("communicator", 0);
     readonly SupplierStub hart = new SupplierStub("hart", 0);
+    readonly SupplierStub xpartner = new SupplierStub("xpartner", 0);
 
     public SupplierJobTests()
     {
         communicator.Start();
         hart.Start();
+        xpartner.Start();
     }
 
     public void Dispose()
     {
         communicator.Stop();
         hart.Stop();
+        xpartner.Stop();
     }
 
     SupplierInput Communicator
@@ -31,6 +34,11 @@ public class SupplierJobTests : IDisposable
     SupplierInput Hart
     {
         get { return Host.Supplier("HART", "127.0.0.1:" + hart.Port); }
+    }
+
+    SupplierInput Xpartner
+    {
+        get { return Host.Supplier("Xpartner", "http://127.0.0.1:" + xpartner.Port + "/wsdlSoapServ2.php"); }
     }
 
     [Fact]
@@ -82,6 +90,28 @@ public class SupplierJobTests : IDisposable
     }
 
     [Fact]
+    public void ReadViaXpartner()
+    {
+        ArticleInfo[] articles = Host.Read(Xpartner, Host.Customer("haslo1", "X1"), "1001", "1002");
+        Assert.Equal(new[] { "Filtr oleju", "Klocki hamulcowe" }, articles.Select(a => a.ArticleName));
+        Assert.Equal(104.55m, articles[1].PriceGross);
+        Assert.Equal(10.50m, articles[0].PriceNet);
+        Assert.Equal("Kraków", articles[0].Branches.Single().Name);
+        Assert.Equal(12m, articles[1].Branches[0].QuantityDec);
+    }
+
+    [Fact]
+    public void OrderViaXpartner()
+    {
+        ArticleInfo[] result = Host.Order(Xpartner, Host.Customer("haslo1", "SUM"), Host.Line("1001", 2, "Z", "F"), Host.Line("1002", 4, "Z", "F"));
+        Assert.Equal(new[] { 2m, 4m }, result.Select(a => a.OrderOrdered));
+        Assert.Equal(new[] { 23m, 11m }, Host.Read(Xpartner, Host.Customer("haslo1", "SUM"), "1001", "1002").Select(a => a.Branches[0].QuantityDec));
+        result = Host.Order(Xpartner, Host.Customer("haslo1", "SUM"), Host.Line("1001", 2, "Z", "F"), Host.Line("1002", 12, "Z", "F"));
+        Assert.All(result, a => Assert.Equal("Za mało towaru: 1002", a.Error));
+        Assert.Equal(23m, result[0].Branches[0].QuantityDec);
+    }
+
+    [Fact]
     public void RefusedConnectionGivesTheErrorDocument()
     {
         communicator.Stop();
@@ -97,6 +127,7 @@ public class SupplierJobTests : IDisposable
     {
         Assert.Equal("Błędny login lub hasło", Host.Read(Communicator, Host.Customer("zle", "K"), "1001").Single().Error);
         Assert.All(Host.Read(Hart, Host.Customer("zle", "K"), "1001", "1002"), a => Assert.Equal("Błędny login lub hasło", a.Error));
+        Assert.All(Host.Read(Xpartner, Host.Customer("zle", "K"), "1001", "1002"), a => Assert.Equal("Błędny login lub hasło", a.Error));
     }
 
     [Fact]

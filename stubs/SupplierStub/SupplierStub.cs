@@ -1,8 +1,9 @@
 // SupplierStub: a stand-in for the suppliers' servers, which are not here. It answers the
 // Communicator (@ASM#, @ZAM#) and HART (#ASK$, #ZAM$) text protocols over TCP in code page 1250,
-// from the customers and articles in suppliers.xml; orders and reservations change the stock and
-// the customer's totals in memory for as long as it runs.
-//   SupplierStub communicator|hart PORT
+// and Xpartner's SOAP calls (login, getProduct, getDeliveryData, order) over HTTP at
+// /wsdlSoapServ2.php, from the customers and articles in suppliers.xml; orders and reservations
+// change the stock and the customer's totals in memory for as long as it runs.
+//   SupplierStub communicator|hart|xpartner PORT
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -20,28 +21,44 @@ public class SupplierStub
     readonly bool hart;
     readonly XElement data;
     readonly TcpListener listener;
+    readonly HttpListener http;
+    readonly int httpPort;
+    readonly Dictionary<string, XElement> sessions = new Dictionary<string, XElement>();
+    static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
+    static readonly XNamespace X = "http://xpartner.net.pl/xpartner/";
     readonly Dictionary<string, decimal> ordered = new Dictionary<string, decimal>();
     readonly Dictionary<string, decimal> reserved = new Dictionary<string, decimal>();
 
     public SupplierStub(string mode, int port)
     {
-        if (mode != "communicator" && mode != "hart")
-            throw new ArgumentException("mode: communicator or hart");
+        if (mode != "communicator" && mode != "hart" && mode != "xpartner")
+            throw new ArgumentException("mode: communicator, hart or xpartner");
         hart = mode == "hart";
         data = XElement.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "suppliers.xml"));
         listener = new TcpListener(IPAddress.Loopback, port);
+        if (mode == "xpartner")
+        {
+            // HttpListener takes no port 0, so a free one is found first.
+            listener.Start();
+            httpPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            listener = null;
+            http = new HttpListener();
+            http.Prefixes.Add("http://127.0.0.1:" + httpPort + "/");
+            http.Prefixes.Add("http://localhost:" + httpPort + "/");
+        }
     }
 
     public int Port
     {
-        get { return ((IPEndPoint)listener.LocalEndpoint).Port; }
+        get { return http != null ? httpPort : ((IPEndPoint)listener.LocalEndpoint).Port; }
     }
 
     public static void Main(string[] args)
     {
         if (args.Length != 2)
         {
-            Console.Error.WriteLine("usage: SupplierStub communicator|hart PORT");
+            Console.Error.WriteLine("usage: SupplierStub communicator|hart|xpartner PORT");
             Environment.Exit(2);
         }
         SupplierStub stub = new SupplierStub(args[0], int.Parse(args[1]));
@@ -52,15 +69,21 @@ public class SupplierStub
 
     public void Start()
     {
-        listener.Start();
-        Thread thread = new Thread(AcceptLoop);
+        if (http != null)
+            http.Start();
+        else
+            listener.Start();
+        Thread thread = new Thread(http != null ? (ThreadStart)SoapLoop : AcceptLoop);
         thread.IsBackground = true;
         thread.Start();
     }
 
     public void Stop()
     {
-        listener.Stop();
+        if (http != null)
+            http.Close();
+        else
+            listener.Stop();
     }
 
     void AcceptLoop()
@@ -207,5 +230,110 @@ public class SupplierStub
         }
         string[] names = { "TOW", "CEN", "CEB", "STA", "WLZ", "WLR", "I2O" };
         return string.Join("\r", names.Select((name, i) => Prefix(name) + values[i]).ToArray());
+    }
+
+    void SoapLoop()
+    {
+        try
+        {
+            while (true)
+            {
+                HttpListenerContext context = http.GetContext();
+                byte[] reply = new byte[0];
+                if (context.Request.Url.AbsolutePath == "/wsdlSoapServ2.php")
+                {
+                    XElement call = XElement.Load(context.Request.InputStream).Element(Soap + "Body").Elements().First();
+                    XElement envelope = new XElement(Soap + "Envelope", new XElement(Soap + "Body",
+                        new XElement(X + (call.Name.LocalName + "Response"), Call(call.Name.LocalName, call.Elements().First()))));
+                    reply = Encoding.UTF8.GetBytes(envelope.ToString());
+                    context.Response.ContentType = "text/xml; charset=utf-8";
+                }
+                else
+                {
+                    context.Response.StatusCode = 404;
+                }
+                context.Response.OutputStream.Write(reply, 0, reply.Length);
+                context.Response.Close();
+            }
+        }
+        catch (HttpListenerException) { }
+        catch (ObjectDisposedException) { }
+    }
+
+    static XElement Value(string name, params object[] value)
+    {
+        return new XElement(X + name, value);
+    }
+
+    /// <summary>
+    /// The operation's result element: its flag (loginResult, productResult...) first, then the
+    /// content.
+    /// </summary>
+    static XElement Result(string operation, string flag, bool ok, params object[] content)
+    {
+        return new XElement(X + (operation + "Result"), Value(flag, ok ? "true" : "false"), content);
+    }
+
+    static XElement Errors(string reason)
+    {
+        return Value("errors", Value("item", reason));
+    }
+
+    XElement Call(string operation, XElement argument)
+    {
+        Func<string, string> value = delegate(string name) { return (string)argument.Element(X + name) ?? ""; };
+        XElement customer;
+        sessions.TryGetValue(value("sessionId"), out customer);
+        if (operation == "login")
+        {
+            customer = FindCustomer(value("login"), value("pass"));
+            if (customer == null)
+                return Result(operation, "loginResult", false, Errors("Błędny login lub hasło"));
+            string session = Guid.NewGuid().ToString("N");
+            sessions[session] = customer;
+            return Result(operation, "loginResult", true, Value("sessionId", session), Value("user", Value("recipientId", (string)customer.Attribute("RecipientId"))));
+        }
+        if (customer == null)
+            return Result(operation, operation == "getProduct" ? "productResult" : operation + "Result", false, Errors("Nieznana sesja"));
+        if (operation == "getProduct")
+        {
+            XElement article = FindArticle(value("productId"));
+            if (article == null)
+                return Result(operation, "productResult", false, Errors("Nieznany towar: " + value("productId")));
+            return Result(operation, "productResult", true, Value("product", Value("name", (string)article.Attribute("Name")),
+                Value("netDiscountPrice", (string)article.Attribute("Net")), Value("grossDiscountPrice", (string)article.Attribute("Gross")),
+                Value("availability", article.Elements("Branch").Select(b => Value("availabilityClass",
+                    Value("warehouseName", (string)b.Attribute("Name")), Value("quantity", (string)b.Attribute("Quantity")))))));
+        }
+        if (operation == "getDeliveryData")
+        {
+            return Result(operation, "deliveryDataResult", true, Value("recipients", Value("recipientClass",
+                Value("recipientId", (string)customer.Attribute("RecipientId")),
+                Value("deliveryPlaces", Value("deliveryPlaceClass", Value("deliveryPlaceId", (string)customer.Attribute("DeliveryPlaceId")))))));
+        }
+        if (operation == "order")
+        {
+            List<XElement> products = argument.Element(X + "products").Elements().ToList();
+            foreach (XElement product in products)
+            {
+                XElement article = FindArticle((string)product.Element(X + "productId"));
+                if (article == null)
+                    return Result(operation, "orderResult", false, Errors("Nieznany towar: " + (string)product.Element(X + "productId")));
+                if (article.Elements("Branch").Sum(b => (decimal)b.Attribute("Quantity")) < (decimal)product.Element(X + "quantity"))
+                    return Result(operation, "orderResult", false, Errors("Za mało towaru: " + (string)article.Attribute("Code")));
+            }
+            foreach (XElement product in products)
+            {
+                decimal quantity = (decimal)product.Element(X + "quantity");
+                foreach (XElement branch in FindArticle((string)product.Element(X + "productId")).Elements("Branch"))
+                {
+                    decimal taken = Math.Min(quantity, (decimal)branch.Attribute("Quantity"));
+                    branch.SetAttributeValue("Quantity", Text((decimal)branch.Attribute("Quantity") - taken));
+                    quantity -= taken;
+                }
+            }
+            return Result(operation, "orderResult", true);
+        }
+        return Result(operation, operation + "Result", false, Errors("Nieznana operacja: " + operation));
     }
 }
