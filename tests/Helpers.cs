@@ -1,8 +1,10 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Xml.Linq;
 using TALRONOR.F2000.Connectors;
 using TALRONOR.F2000.Konektor;
 using TALRONOR.Utilites;
@@ -51,14 +53,15 @@ static class Host
 }
 
 /// <summary>
-/// Answers every connection on a free local port with one given text, and keeps the requests.
+/// Answers the n-th connection on a free local port with the n-th text given (the last one from
+/// then on), and keeps the requests.
 /// </summary>
 sealed class ScriptedServer
 {
     readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
     public readonly List<string> Requests = new List<string>();
 
-    public ScriptedServer(string reply)
+    public ScriptedServer(params string[] replies)
     {
         listener.Start();
         Thread thread = new Thread(delegate()
@@ -75,7 +78,7 @@ sealed class ScriptedServer
                         while (!request.Contains("END"))
                             request += Encoding.GetEncoding(1250).GetString(buffer, 0, stream.Read(buffer, 0, buffer.Length));
                         lock (Requests) Requests.Add(request);
-                        byte[] answer = Encoding.GetEncoding(1250).GetBytes(reply);
+                        byte[] answer = Encoding.GetEncoding(1250).GetBytes(replies[System.Math.Min(Requests.Count, replies.Length) - 1]);
                         stream.Write(answer, 0, answer.Length);
                     }
                 }
@@ -89,5 +92,38 @@ sealed class ScriptedServer
     public string Url
     {
         get { return "127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port; }
+    }
+}
+
+/// <summary>
+/// Answers each SOAP call on a free local port with the content given for its operation's result.
+/// </summary>
+sealed class ScriptedSoapServer
+{
+    readonly HttpListener listener = new HttpListener();
+    public readonly string Url;
+
+    public ScriptedSoapServer(Dictionary<string, string> results)
+    {
+        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        Url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+        free.Stop();
+        listener.Prefixes.Add(Url);
+        listener.Start();
+        Thread thread = new Thread(delegate()
+        {
+            while (true)
+            {
+                HttpListenerContext context = listener.GetContext();
+                string operation = XElement.Load(context.Request.InputStream).Elements().Last().Elements().First().Name.LocalName;
+                byte[] answer = Encoding.UTF8.GetBytes(string.Format("<Envelope xmlns=\"http://schemas.xmlsoap.org/soap/envelope/\"><Body><{0}Response xmlns=\"http://xpartner.net.pl/xpartner/\"><{0}Result>{1}</{0}Result></{0}Response></Body></Envelope>", operation, results[operation]));
+                context.Response.ContentType = "text/xml; charset=utf-8";
+                context.Response.OutputStream.Write(answer, 0, answer.Length);
+                context.Response.Close();
+            }
+        });
+        thread.IsBackground = true;
+        thread.Start();
     }
 }

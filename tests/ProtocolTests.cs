@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using TALRONOR.ErrorHandlers;
 using TALRONOR.F2000.Connectors;
@@ -34,5 +35,38 @@ public class ProtocolTests
         Branch[] branches = hart.ReadArticlesInformation(new[] { "1" }, ReadArticleInfo.Price)[0].Branches;
         Assert.Equal(new[] { "A", "B" }, branches.Select(b => b.Code));
         Assert.Equal(new[] { 9999m, 7m }, branches.Select(b => b.QuantityDec));
+    }
+
+    [Fact]
+    public void CommunicatorOrderKeepsEachAnswer()
+    {
+        ScriptedServer server = new ScriptedServer("@ZAM#\r@ODB#firma1\r@TOW#1\r@END#\r\n", "@ZAM#\r@I2O#Brak towaru\r@END#\r\n");
+        ArticleInfo[] result = Host.Order(Host.Supplier("Communicator", server.Url), Host.Customer("haslo1", "K"), Host.Line("1", 2, "Z", "F"), Host.Line("2", 1, "Z", "F"));
+        Assert.Equal(2m, result[0].OrderOrdered);
+        Assert.Equal("Brak towaru", result[1].Error);
+    }
+
+    [Fact]
+    public void HartShortFieldIsAnErrorForItsArticleOnly()
+    {
+        ScriptedServer server = new ScriptedServer("#TOW$1\r#C\r#END$\r\n", "#TOW$2\r#CEN$4\r#END$\r\n");
+        ArticleInfo[] result = new CommunicatorHart(new[] { server.Url }, new DummyErrorHandler()).ReadArticlesInformation(new[] { "1", "2" }, ReadArticleInfo.Price);
+        Assert.StartsWith("[CommunicatorHart] Błędny komunikat", result[0].Error);
+        Assert.Equal(4m, result[1].PriceNet);
+    }
+
+    [Fact]
+    public void XpartnerRefusalWithoutReasonIsAnError()
+    {
+        string product = "<productResult>true</productResult><product><name>A</name><availability /></product>";
+        ScriptedSoapServer login = new ScriptedSoapServer(new Dictionary<string, string> {
+            { "login", "<loginResult>false</loginResult><errors><item /></errors>" }, { "getProduct", product } });
+        Assert.Equal("LoginResult false", Host.Read(Host.Supplier("Xpartner", login.Url), Host.Customer("haslo1", "X0"), "1").Single().Error);
+        ScriptedSoapServer order = new ScriptedSoapServer(new Dictionary<string, string> {
+            { "login", "<loginResult>true</loginResult><sessionId>7</sessionId><user><recipientId>1</recipientId></user>" },
+            { "getDeliveryData", "<deliveryDataResult>true</deliveryDataResult><recipients />" }, { "order", "<orderResult>false</orderResult>" }, { "getProduct", product } });
+        ArticleInfo ordered = Host.Order(Host.Supplier("Xpartner", order.Url), Host.Customer("haslo1", "X0"), Host.Line("1", 2, "Z", "F")).Single();
+        Assert.Equal("OrderResult false", ordered.Error);
+        Assert.Equal(-1m, ordered.OrderOrdered);
     }
 }

@@ -28,5 +28,9 @@ public class SerializeResultTests
         XElement sum = BranchFor("SUM");
         Assert.Equal("RESULT", (string)sum.Element("Name"));
         Assert.Equal(10001m, (decimal)sum.Element("QuantityDec"));
+        ConnectorHandler handler = new ConnectorHandler();
+        string xml = handler.SerializeResult(new SupplierInput(), new CustomerInput { BranchCode = "SUM" }, new[] { new ArticleInfo { Branches = new Branch[0] } });
+        handler.Unload();
+        Assert.Equal(0m, (decimal)XDocument.Parse(xml).Descendants("QuantityDec").Single());
     }
 }

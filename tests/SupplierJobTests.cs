@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using TALRONOR.ErrorHandlers;
 using TALRONOR.F2000.Connectors;
 using TALRONOR.F2000.Konektor;
@@ -98,6 +99,9 @@ public class SupplierJobTests : IDisposable
         Assert.Equal(10.50m, articles[0].PriceNet);
         Assert.Equal("Kraków", articles[0].Branches.Single().Name);
         Assert.Equal(12m, articles[1].Branches[0].QuantityDec);
+        articles = Host.Read(Xpartner, Host.Customer("haslo1", "X1"), "9999", "1001");
+        Assert.Equal(new[] { "9999", "1001" }, articles.Select(a => a.ArticleCode));
+        Assert.Equal("ProductResult false", articles[0].Error);
     }
 
     [Fact]
@@ -109,17 +113,25 @@ public class SupplierJobTests : IDisposable
         result = Host.Order(Xpartner, Host.Customer("haslo1", "SUM"), Host.Line("1001", 2, "Z", "F"), Host.Line("1002", 12, "Z", "F"));
         Assert.All(result, a => Assert.Equal("Za mało towaru: 1002", a.Error));
         Assert.Equal(23m, result[0].Branches[0].QuantityDec);
+        result = Host.Order(Xpartner, Host.Customer("haslo1", "SUM"), Host.Line("1001", 2, "Z", "F"), Host.Line("9999", 1, "Z", "F"));
+        Assert.Equal(new[] { "1001", "9999" }, result.Select(a => a.ArticleCode));
+        Assert.All(result, a => Assert.Equal("Nieznany towar: 9999", a.Error));
     }
 
     [Fact]
     public void RefusedConnectionGivesTheErrorDocument()
     {
+        FieldInfo resolve = typeof(AppDomain).GetField("AssemblyResolve", BindingFlags.NonPublic | BindingFlags.Instance);
+        Func<int> subscribed = () => resolve.GetValue(AppDomain.CurrentDomain) == null ? 0 : ((Delegate)resolve.GetValue(AppDomain.CurrentDomain)).GetInvocationList().Length;
+        int before = subscribed();
+        Host.Read(Communicator, Host.Customer("haslo1", "K"), "1001");
         communicator.Stop();
         File.Delete("Konektor.Export.txt");
         ArticleInfo article = Host.Read(Communicator, Host.Customer("haslo1", "K"), "1001").Single();
         Assert.Equal("ERROR", article.ArticleCode);
         Assert.Contains("refused", article.Error);
         Assert.Contains(article.Error, File.ReadAllLines("Konektor.Export.txt"));
+        Assert.Equal(before, subscribed());
     }
 
     [Fact]

@@ -32,7 +32,7 @@ namespace TALRONOR.ErrorHandlers
 		/// </summary>
 		public object InitParameter(string index)
 		{
-			return initParameters[index];
+			return initParameters != null ? initParameters[index] : null;
 		}
 		public string FileName
 		{

@@ -7,7 +7,7 @@ using System.Globalization;
 namespace TALRONOR.F2000.Connectors
 {
     [Flags]
-    public enum ReadArticleInfo { Nothing=0, Description=1, Price=2, LocalStock=4, OuterStock=8, Orders=10 } 
+    public enum ReadArticleInfo { Nothing=0, Description=1, Price=2, LocalStock=4, OuterStock=8, Orders=16 } 
     /// <summary>
     /// Common base for supplier connectors: address rotation, credentials, timeout and decimal
     /// parsing.

@@ -234,12 +234,13 @@ namespace Communicator
 					}
 				}
                 ErrorHandler.WriteError("parseArticle 3\n\r");
-				info.ArticleCode = dict[UF2000DefsParameters.PREFIX_TOWKOD];
-                if (!String.IsNullOrEmpty(dict[UF2000DefsParameters.PREFIX_CENA_NETTO]))
+				if (dict.ContainsKey(UF2000DefsParameters.PREFIX_TOWKOD))
+					info.ArticleCode = dict[UF2000DefsParameters.PREFIX_TOWKOD];
+                if (dict.ContainsKey(UF2000DefsParameters.PREFIX_CENA_NETTO) && !String.IsNullOrEmpty(dict[UF2000DefsParameters.PREFIX_CENA_NETTO]))
 				    info.PriceNet = ConvertDecimal(dict[UF2000DefsParameters.PREFIX_CENA_NETTO]);
 
                 ErrorHandler.WriteError("parseArticle 4\n\r");
-				if (!String.IsNullOrEmpty(dict[UF2000DefsParameters.PREFIX_CENA_BRUTTO]))
+				if (dict.ContainsKey(UF2000DefsParameters.PREFIX_CENA_BRUTTO) && !String.IsNullOrEmpty(dict[UF2000DefsParameters.PREFIX_CENA_BRUTTO]))
                     info.PriceGross = ConvertDecimal(dict[UF2000DefsParameters.PREFIX_CENA_BRUTTO]);
 
 				//przeliczanie stanu magazynowego
@@ -247,7 +248,7 @@ namespace Communicator
 				ErrorHandler.WriteError("parseArticle 5\n\r");
                 if (dict.ContainsKey(UF2000DefsParameters.PREFIX_STAN) && dict[UF2000DefsParameters.PREFIX_STAN].Length>0)
                 {
-                    string[] tmpBranches = dict[UF2000DefsParameters.PREFIX_STAN].Split(new string[] { UF2000DefsOther.BranchSeparator }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] tmpBranches = dict[UF2000DefsParameters.PREFIX_STAN].Split(new string[] { UF2000DefsOther.BranchSeparator }, StringSplitOptions.None);
                     List<Branch> listBranches = new List<Branch>();
                     ErrorHandler.WriteError("parseArticle 5-1: " + dict[UF2000DefsParameters.PREFIX_STAN] + "\n\r");
                     ErrorHandler.WriteError("parseArticle 5-1: " + Convert.ToString(tmpBranches.Length) + "\n\r");
@@ -305,7 +306,8 @@ namespace Communicator
                 }
 
 				ErrorHandler.WriteError("parseArticle 6\n\r");
-				info.Error = dict[UF2000DefsParameters.PREFIX_INFO2ODB];
+				if (dict.ContainsKey(UF2000DefsParameters.PREFIX_INFO2ODB))
+					info.Error = dict[UF2000DefsParameters.PREFIX_INFO2ODB];
 				if (dict.ContainsKey(UF2000DefsParameters.PREFIX_WZAMOWIENIU) && dict[UF2000DefsParameters.PREFIX_WZAMOWIENIU].Length > 0)
 				{//kompatybilność wsteczna
 					info.OrderOrdered = 0;
@@ -374,7 +376,8 @@ namespace Communicator
 				string answer = ExecuteCommand(command);
 				if (!answer.StartsWith(UF2000DefsCommands.PREFIX_ZAM + UF2000DefsOther.Separator))
 				{
-					return ExecptionMessage(answer);
+					toReturn.AddRange(ExecptionMessage(answer));
+					break;
 				}
 				
 				answer = answer.Substring(UF2000DefsCommands.PREFIX_ZAM.Length + UF2000DefsOther.Separator.Length);
@@ -385,13 +388,15 @@ namespace Communicator
 				}
 				if (!answer.StartsWith(UF2000DefsParameters.PREFIX_ODB + UserLogin + UF2000DefsOther.Separator))
 				{
-					return ExecptionMessage(answer);
+					toReturn.AddRange(ExecptionMessage(answer));
+					break;
 				}
 			
 				answer = answer.Substring(UF2000DefsParameters.PREFIX_ODB.Length + UserLogin.Length + UF2000DefsOther.Separator.Length);
 				if (!answer.EndsWith(UF2000DefsOther.Separator + UF2000DefsOther.PREFIX_END + "\r\n"))
 				{
-					return ExecptionMessage(answer);
+					toReturn.AddRange(ExecptionMessage(answer));
+					break;
 				}
 				answer = answer.Substring(0, answer.IndexOf(UF2000DefsOther.Separator + UF2000DefsOther.PREFIX_END + "\r\n"));
 				string article = answer;

@@ -57,10 +57,8 @@ namespace TALRONOR.F2000.Connectors.HART
             {
                 try
                 {
-                    // The request is sent as UTF-8, but the reply is decoded as code page 1250.
-                    // Non-ASCII text in a login, password or article code may therefore reach the
-                    // server differently from what comes back.
-                    byte[] buffer = Encoding.UTF8.GetBytes(command.ToString());
+                    // Both the request and the reply are in code page 1250.
+                    byte[] buffer = Encoding.GetEncoding(1250).GetBytes(command.ToString());
                     stream = client.GetStream();
                     stream.WriteTimeout = TimeOut;
                     stream.ReadTimeout = TimeOut;
@@ -264,9 +262,8 @@ namespace TALRONOR.F2000.Connectors.HART
             Branch[] result = null;
             if (!string.IsNullOrEmpty(text))
             {
-                // RemoveEmptyEntries drops empty fields. An empty name or status therefore shifts
-                // every later token into the wrong slot.
-                string[] tokens = text.Split(new string[] { UKeszhDefs.BranchSeparator }, StringSplitOptions.RemoveEmptyEntries);
+                // Empty fields are kept, so an empty name or status keeps its slot.
+                string[] tokens = text.Split(new string[] { UKeszhDefs.BranchSeparator }, StringSplitOptions.None);
                 int branchCount = tokens.Length / 4;
                 if (branchCount > 0)
                 {
@@ -307,7 +304,12 @@ namespace TALRONOR.F2000.Connectors.HART
                 {
                     // Each piece must be at least five characters long, as in "#XXX$". The three
                     // letters after "#" pick the field, and the value starts at index 5. A shorter
-                    // piece makes Substring throw.
+                    // piece, as from a reply cut off at the deadline, makes this article an error.
+                    if (ss[i].Length < 5)
+                    {
+                        item = MakeErrorResult(articleCode, "[CommunicatorHart] Błędny komunikat z serwera: " + text);
+                        break;
+                    }
                     string command = ss[i].Substring(1, 3); 
                     string value = ss[i].Substring(5);
                     switch (command)

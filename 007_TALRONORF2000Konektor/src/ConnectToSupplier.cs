@@ -45,6 +45,7 @@ namespace TALRONOR.F2000.Konektor
         {
             string result = string.Empty;
             bool testmode = false;
+            ConnectorHandler handler = null;
             try
             {
                 // A branch code of "$" switches on test mode, which shows the request, the result
@@ -56,13 +57,12 @@ namespace TALRONOR.F2000.Konektor
 
                 SetPath();
                 
-                ConnectorHandler handler = new ConnectorHandler();
+                handler = new ConnectorHandler();
                 if (testmode)
                 {
                     System.Windows.Forms.MessageBox.Show(xml);
                 }
                 result = handler.ReadArticlesInfoXML(xml);
-                // Not reached if reading throws, so the plug-in domain then stays loaded.
                 handler.Unload();
                 if (testmode)
                 {
@@ -83,6 +83,8 @@ namespace TALRONOR.F2000.Konektor
                 ConnectToSupplier.LogError(ex.StackTrace);
                 // Every exception becomes an error document, so the host always receives XML.
                 result = ConnectorHandler.MakeError(ex.Message, xml, null);
+                if (handler != null)
+                    handler.Unload();
             }
             return result;
         }
@@ -92,6 +94,7 @@ namespace TALRONOR.F2000.Konektor
         {
             string result = string.Empty;
             bool testmode = false;
+            ConnectorHandler handler = null;
             try
             {
                 if (!string.IsNullOrEmpty(xml) && xml.IndexOf("<BranchCode>$</BranchCode>") > -1)
@@ -105,7 +108,7 @@ namespace TALRONOR.F2000.Konektor
                     System.Windows.Forms.MessageBox.Show(xml);
                 }
                 SetPath();
-                ConnectorHandler handler = new ConnectorHandler();
+                handler = new ConnectorHandler();
                 result = handler.OrderArticlesXML(xml);
                 handler.Unload();
                 if (testmode)
@@ -124,6 +127,8 @@ namespace TALRONOR.F2000.Konektor
                 ConnectToSupplier.LogError(ex.Message);
                 ConnectToSupplier.LogError(ex.StackTrace);
                 result = ConnectorHandler.MakeError(ex.Message, null, xml);
+                if (handler != null)
+                    handler.Unload();
             }
             return result;
         }

@@ -76,7 +76,7 @@ namespace TALRONOR.F2000.Konektor
                     {
                         // Compared by full name rather than type identity because the assembly
                         // comes through another load context; only direct subclasses match.
-                        if (type.BaseType.FullName == typeof(TALRONOR.F2000.Connectors.WebServiceBase).FullName)
+                        if (type.BaseType != null && type.BaseType.FullName == typeof(TALRONOR.F2000.Connectors.WebServiceBase).FullName)
                         {
                             string[] url=null;
                             if (adresses != null && adresses.Count > 0)
@@ -235,9 +235,8 @@ namespace TALRONOR.F2000.Konektor
                             }
                         }
                     }
-                    // Throws when Branches is an empty array; a null first element is copied as
-                    // is.
-                    Branch firstBranch = item.Branches[0];
+                    // An empty array gives no first branch; a null first element is copied as is.
+                    Branch firstBranch = item.Branches.Length > 0 ? item.Branches[0] : null;
                     item.Branches = new Connectors.Branch[1];
                     if (!contains)
                     {
@@ -422,8 +421,8 @@ namespace TALRONOR.F2000.Konektor
                 _loger.WriteError(p, ErrorType.Debug);
             }
             _loger.WriteError("ładuje", ErrorType.Debug);
-            // Throws if neither candidate file exists, which fails the resolve.
-            return Assembly.LoadFrom(p);
+            // Neither candidate file existing leaves the resolve to other handlers.
+            return File.Exists(p) ? Assembly.LoadFrom(p) : null;
         }
 
         public bool CreateAppDomain(string appDomain)
@@ -439,8 +438,7 @@ namespace TALRONOR.F2000.Konektor
             setup.ApplicationName = appDomain;
             setup.ApplicationBase = _asmPath;
             LocalAppDomain = AppDomain.CreateDomain(appDomain, null, setup);
-            // Each new handler adds another handler to the current domain and none is removed, so
-            // they accumulate across calls.
+            // Unload removes it again.
             AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(this.CurrentDomain_AssemblyResolve);
             return true;
         }
@@ -456,6 +454,7 @@ namespace TALRONOR.F2000.Konektor
                 AppDomain.Unload(this.LocalAppDomain);
                 LocalAppDomain = null;
             }
+            AppDomain.CurrentDomain.AssemblyResolve -= new ResolveEventHandler(this.CurrentDomain_AssemblyResolve);
         }
     }
 }

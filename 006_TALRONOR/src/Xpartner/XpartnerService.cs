@@ -82,7 +82,7 @@ namespace Xpartner
             {
                 if (!lrc.loginResult)
                     error = "LoginResult false";
-                if (lrc.errors != null)
+                if (lrc.errors != null && Join(lrc.errors, ";") != "")
                     error = Join(lrc.errors, ";");
             }
             else
@@ -125,6 +125,10 @@ namespace Xpartner
                             }
                             ai.Branches = branches.ToArray();
                             ret.Add(ai);
+                        }
+                        else
+                        {
+                            ret.Add(SetArticleError(i, "ProductResult false"));
                         }
                     }
                     else
@@ -170,7 +174,8 @@ namespace Xpartner
                     }
                     else
                     {
-                        if (ddr.errors != null)
+                        error = "DeliveryDataResult false";
+                        if (ddr.errors != null && Join(ddr.errors, ";") != "")
                         {
                             error = Join(ddr.errors, ";");
                         }
@@ -191,7 +196,8 @@ namespace Xpartner
                     orderResultClass orderResult1 = client.order(order);
                     if (!orderResult1.orderResult)
                     {
-                        if (orderResult1.errors != null)
+                        error = "OrderResult false";
+                        if (orderResult1.errors != null && Join(orderResult1.errors, ";") != "")
                         {
                             error = Join(orderResult1.errors, ";");
                         }
