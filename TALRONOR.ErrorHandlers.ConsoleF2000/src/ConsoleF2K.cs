@@ -120,7 +120,6 @@ namespace TALRONOR.ErrorHandlers.ConsoleF2000
                 y++;
 
             }
-            temp = "";
             Console.CursorTop = y + 1;
             Console.CursorLeft = x;
             Console.Write("└");

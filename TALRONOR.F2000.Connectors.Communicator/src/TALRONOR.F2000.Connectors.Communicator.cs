@@ -58,7 +58,7 @@ namespace Communicator
 							if (recvBuffer.ToString().IndexOf(endOfData) > -1) { finished = true; }
 						}
 						tspan = DateTime.Now - start;
-					} while (finished == false && ((double)tspan.TotalMilliseconds) < timeout);
+					} while (finished == false && tspan.TotalMilliseconds < timeout);
 					stream.Close();
 					result = recvBuffer.ToString();
 				}
@@ -83,7 +83,6 @@ namespace Communicator
 					errMsg = msg.Substring(start, end - start);
 				}
 			}
-			start = msg.IndexOf(UF2000DefsParameters.PREFIX_MULTITOW);
 			ArticleInfo error = new ArticleInfo();
 			error.ArticleCode = "0";
 			error.PriceGross = -1;
@@ -399,8 +398,7 @@ namespace Communicator
 					break;
 				}
 				answer = answer.Substring(0, answer.IndexOf(UF2000DefsOther.Separator + UF2000DefsOther.PREFIX_END + "\r\n"));
-				string article = answer;
-				ArticleInfo info = ParseArticle(article);
+				ArticleInfo info = ParseArticle(answer);
 				if (info.SumReserved > 0)
 				{
 					info.OrderOrdered = 0;

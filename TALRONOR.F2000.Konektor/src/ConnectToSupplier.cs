@@ -17,8 +17,7 @@ namespace TALRONOR.F2000.Konektor
         [return: MarshalAs(UnmanagedType.LPStr)]
         public static string TestData([MarshalAs(UnmanagedType.LPStr)] string xml)
         {
-            string result = "odpowiedź z polskimi literami ąśżźćłóę koniec.";
-            return result;
+            return "odpowiedź z polskimi literami ąśżźćłóę koniec.";
         }
 
         public static void LogError(string error)

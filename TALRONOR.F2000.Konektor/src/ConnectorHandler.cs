@@ -35,8 +35,7 @@ namespace TALRONOR.F2000.Konektor
         private string MakeFullPathForConnector(string driverName)
         {
             //ładuje z głównego folderu
-            string result = Path.Combine(_asmPath, string.Format("TALRONOR.F2000.Connectors.{0}.dll", driverName));
-            return result;
+            return Path.Combine(_asmPath, string.Format("TALRONOR.F2000.Connectors.{0}.dll", driverName));
         }
 
         /// <summary>
@@ -71,8 +70,8 @@ namespace TALRONOR.F2000.Konektor
 
                 if (currentAssembly != null)
                 {
-                    Type[] array = currentAssembly.GetTypes();
-                    foreach (Type type in array)
+                    Type[] types = currentAssembly.GetTypes();
+                    foreach (Type type in types)
                     {
                         // Compared by full name rather than type identity because the assembly
                         // comes through another load context; only direct subclasses match.
@@ -259,12 +258,11 @@ namespace TALRONOR.F2000.Konektor
 
         public string SerializeResult(SupplierInput supplier, CustomerInput customer, ArticleInfo[] artArray)
         {
-            ArticleInformationOutput outout = new ArticleInformationOutput();
-            outout.Customer = customer;
-            outout.Supplier = supplier;
-            outout.Articles = PostProcessingResult(customer, artArray);
-            string serialize = XmlSerialization.SerializeToXml<ArticleInformationOutput>(outout);
-            return serialize;
+            ArticleInformationOutput output = new ArticleInformationOutput();
+            output.Customer = customer;
+            output.Supplier = supplier;
+            output.Articles = PostProcessingResult(customer, artArray);
+            return XmlSerialization.SerializeToXml<ArticleInformationOutput>(output);
         }
 
 
@@ -428,7 +426,7 @@ namespace TALRONOR.F2000.Konektor
         public bool CreateAppDomain(string appDomain)
         {
             _loger.WriteError(_asmPath, ErrorType.Debug);
-            if ((string.IsNullOrEmpty(appDomain)))
+            if (string.IsNullOrEmpty(appDomain))
             {
                 // A random suffix keeps domains from repeated calls distinct, e.g.
                 // "Connectors_1a2b3c4d".

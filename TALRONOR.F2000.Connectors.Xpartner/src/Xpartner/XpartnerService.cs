@@ -24,8 +24,7 @@ namespace Xpartner
         }
         private string First(stringArray sa)
         {
-            string s = sa.Any[0].InnerXml;
-            return s;
+            return sa.Any[0].InnerXml;
         }
         private string Join(stringArray sa, string splitter)
         {
@@ -51,23 +50,18 @@ namespace Xpartner
                 loginDataClass loginData = new loginDataClass();
                 loginData.login = UserLogin;
                 loginData.pass = UserPassword;
-                loginResultClass loginResultClass = client.login(loginData);
-                string sessionId = loginResultClass.sessionId;
-                T ret = f(client, loginResultClass);
-                return ret;
+                loginResultClass lrc = client.login(loginData);
+                return f(client, lrc);
             }
         }
         Function<wsdlApiInterface, loginResultClass, ArticleInfo[]> SetLoginError(string[] items, string error)
         {
             Function<wsdlApiInterface, loginResultClass, ArticleInfo[]> returnarrticle = delegate(wsdlApiInterface client, loginResultClass lrc)
             {
-                string sessionId = lrc.sessionId;
                 List<ArticleInfo> ret = new List<ArticleInfo>();
-                ArticleInfo ai;
                 foreach (string i in items)
                 {
-                    ai = SetArticleError(i, error);
-                    ret.Add(ai);
+                    ret.Add(SetArticleError(i, error));
                 }
                 return ret.ToArray();
             };
@@ -75,8 +69,6 @@ namespace Xpartner
         }
         private string checkLoginError(loginResultClass lrc)
         {
-            string sessionId = lrc.sessionId;
-            List<ArticleInfo> ret = new List<ArticleInfo>();
             string error = "Empty error.";
             if (!lrc.loginResult || lrc.sessionId == "0")
             {
@@ -133,8 +125,7 @@ namespace Xpartner
                     }
                     else
                     {
-                        ArticleInfo ai = SetArticleError(i, error);
-                        ret.Add(ai);
+                        ret.Add(SetArticleError(i, error));
                     }
                 }
                 return ret.ToArray();
@@ -144,9 +135,7 @@ namespace Xpartner
 
         public override ArticleInfo[] ReadArticlesInformation(string[] items, ReadArticleInfo readMode)
         {
-            Function<wsdlApiInterface, loginResultClass, ArticleInfo[]> f = ReadArticlesInformationInternal(items, readMode);
-            ArticleInfo[]  ret = LoginAndExecute(f);
-            return ret;
+            return LoginAndExecute(ReadArticlesInformationInternal(items, readMode));
         }
 
         public override ArticleInfo[] OrderArticles(string[] items, decimal[] quantities, ReadArticleInfo readMode)
@@ -156,9 +145,8 @@ namespace Xpartner
                 string error = checkLoginError(lrc);
                 if (string.IsNullOrEmpty(error))
                 {
-                    string sessionId = lrc.sessionId;
                     orderClass order = new orderClass();
-                    order.sessionId = sessionId;
+                    order.sessionId = lrc.sessionId;
                     order.recipientId = lrc.user.recipientId;
                     order.recipientIdSpecified = true;
                     deliveryDataResultClass ddr = client.getDeliveryData(lrc);
@@ -204,17 +192,16 @@ namespace Xpartner
                     }
                 }
                 Function<wsdlApiInterface, loginResultClass, ArticleInfo[]> f = ReadArticlesInformationInternal(items, readMode);
-                ArticleInfo[] ret1 = f(client, lrc);
+                ArticleInfo[] ret = f(client, lrc);
                 for (int i = 0; i < items.Length; i++)
                 {
                     if (string.IsNullOrEmpty(error))
-                        ret1[i].OrderOrdered = quantities[i];
-                    ret1[i].Error = error;
+                        ret[i].OrderOrdered = quantities[i];
+                    ret[i].Error = error;
                 }
-                return ret1;
+                return ret;
             };
-            ArticleInfo[] ret = LoginAndExecute(returnArticles);
-            return ret;
+            return LoginAndExecute(returnArticles);
         }
 
         private ArticleInfo SetArticleError(string code, string er)
